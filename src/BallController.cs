@@ -1,0 +1,6 @@
+/// <summary>
+/// Ball behaviour comes entirely from PhysController.
+/// </summary>
+public class BallController : PhysController
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker type for dead zones; behaviour comes from Controller.
+/// </summary>
+public class DeadZoneController : Controller
+{
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Moves the level-select screen by sign pages per executed item entry, clamping the result to the
+/// valid page range.
+/// </summary>
+public class LSPageController : UIController
+{
+    public int sign;
+    #region Mtds
+
+    protected override void ExecuteItem()
+    {
+        // If the level at index lsItemsPerPage is locked, the base hook is skipped and the page
+        // stays unchanged.
+        AppController.Level m = AppController.Instance.GetLevel(AppController.Instance.lsItemsPerPage);
+        if (m.locked)
+        {
+            return;
+        }
+        base.ExecuteItem();
+        int page = AppController.Instance.currentLSPage;
+        page += sign;
+        if (page <= 0)
+            page = 0;
+        // Example: 25 levels at 12 per page gives ceil(25/12) = 3 pages, so page stays within
+        // 0..2.
+        int numOfPages = Mathf.CeilToInt((1f * AppController.Instance.levels.Length) / AppController.Instance.lsItemsPerPage);
+        if (page >= numOfPages - 1)
+            page = numOfPages - 1;
+        AppController.Instance.currentLSPage = page;
+        AppController.Instance.Save();
+    }
+    #endregion
+}

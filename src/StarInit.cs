@@ -1,0 +1,13 @@
+public class StarInit : CustomAction
+{
+	public override void Init()
+	{
+		base.Init();
+		if (AppController.Instance.returnFromSavedPoint)
+		{
+			// On a saved-point restart, stars already taken stay hidden; sibling index indexes
+			// takenStars.
+			base.gameObject.SetActive(!AppController.Instance.takenStars[base.transform.GetSiblingIndex()]);
+		}
+	}
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UpdateArrow : CustomAction
+{
+	private LSPageController cnt;
+
+	private Image img;
+
+	private Color iCol;
+
+	public override void Init()
+	{
+		base.Init();
+		cnt = GetComponent<LSPageController>();
+		img = GetComponent<Image>();
+		iCol = img.color;
+		Execute(null, string.Empty);
+	}
+
+	public override void Execute<T>(Controller sender, T data)
+	{
+		base.Execute(sender, data);
+		img.color = iCol;
+		if (cnt.sign == -1 && AppController.Instance.currentLSPage == 0)
+		{
+			img.color = AppController.Instance.arrowDisable;
+		}
+		// Index of the last page: 20 levels at 8 per page gives ceil(2.5)-1 = 2.
+		int num = (int)Mathf.Ceil(1f * (float)AppController.Instance.levels.Length / (float)AppController.Instance.lsItemsPerPage) - 1;
+		// Only the forward arrow checks further pages and locks.
+		if (cnt.sign != 1)
+		{
+			return;
+		}
+		if (AppController.Instance.currentLSPage >= num)
+		{
+			img.color = AppController.Instance.arrowDisable;
+			return;
+		}
+		// Dim by default; brighten only when the probed level is unlocked.
+		img.color = AppController.Instance.arrowDisable;
+		AppController.Level level = AppController.Instance.GetLevel(AppController.Instance.lsItemsPerPage);
+		if (!level.locked)
+		{
+			img.color = iCol;
+		}
+	}
+}

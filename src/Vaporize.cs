@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class Vaporize : CustomAction
+{
+	private int currentVaporize;
+
+	private AppController.Level level;
+
+	private Color32 iCol;
+
+	private void Awake()
+	{
+		iCol = GetComponent<SpriteRenderer>().color;
+	}
+
+	public override void Execute<T>(Controller sender, T data)
+	{
+		base.Execute(sender, data);
+		level = AppController.Instance.GetCurrentLevel();
+		if (level != null)
+		{
+			currentVaporize--;
+			// Each hit lowers the counter; after k of vaporizeHit hits, num = k/vaporizeHit and
+			// alpha drops by that fraction.
+			float num = 1f * (float)currentVaporize / (0f - (float)level.vaporizeHit);
+			iCol.a = (byte)(255f - 255f * num);
+			GetComponent<SpriteRenderer>().color = iCol;
+			// Once hits reach vaporizeHit the object is removed; vaporizeHit must be non-zero.
+			if (currentVaporize <= -level.vaporizeHit)
+			{
+				base.gameObject.SetActive(false);
+			}
+		}
+	}
+}
