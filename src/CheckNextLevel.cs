@@ -15,6 +15,11 @@ public class CheckNextLevel : CustomAction {
     public override void Execute<T>(Controller sender, T data)
     {
         base.Execute(sender, data);
+        // While a next level exists, the button that goes on shows; after the last level, the one
+        // that asks for new levels.
+        bool hasNextLevel = AppController.Instance.GetNextLevel() != null;
+        btnVideo.SetActive(hasNextLevel);
+        btnNewLevels.SetActive(!hasNextLevel);
     }
 
 }
