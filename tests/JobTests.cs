@@ -181,6 +181,7 @@ public class JobTests
         Assert.False(level.locked);
         Assert.Contains("\"stars\":3", PlayerPrefs.GetString(app.key));
         Assert.Equal(app.GetTime(level.time), Play.Text("TimeText"));
+        Assert.All(Enumerable.Range(1, 3), i => Assert.False(Play.Find($"LevelCompletePanel(Clone)/Stars/Star{i}").activeSelf));
         Assert.Contains("play StarsSound", output);
         Assert.DoesNotContain("play DoneSound", output);
         Assert.True(Play.Find("LevelCompletePanel(Clone)/Next").activeSelf);
