@@ -194,6 +194,8 @@ namespace UnityEngine
         internal record Timer(MonoBehaviour owner, string method, double due, float rate);
         internal record Routine(MonoBehaviour owner, IEnumerator body, double due, int frame);
 
+        const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
         /// <summary>Makes a scene's objects; their Awake runs once all are made.</summary>
         public static Action<string> sceneBuilder;
 
@@ -318,10 +320,9 @@ namespace UnityEngine
         /// <summary>Calls a method by name, private or public; an exception is logged, as Unity does.</summary>
         internal static void Call(object target, string method, params object[] args)
         {
-            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (var type = target.GetType(); type != null; type = type.BaseType)
             {
-                var found = type.GetMethods(flags).FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length);
+                var found = type.GetMethods(Members).FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length);
                 if (found == null)
                     continue;
                 try
@@ -367,9 +368,8 @@ namespace UnityEngine
 
         static void CopyFields(object from, object to, Dictionary<object, object> copies)
         {
-            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (var type = from.GetType(); type != null && type != typeof(Component); type = type.BaseType)
-                foreach (var field in type.GetFields(flags).Where(f => !f.IsDefined(typeof(NonSerializedAttribute), false)))
+                foreach (var field in type.GetFields(Members).Where(f => !f.IsDefined(typeof(NonSerializedAttribute), false)))
                     field.SetValue(to, CopyValue(field.GetValue(from), copies));
         }
 
