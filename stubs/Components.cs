@@ -28,20 +28,22 @@ namespace UnityEngine
             ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(Path))
             : new Dictionary<string, string>();
 
+        static void Write(Dictionary<string, string> prefs) => File.WriteAllText(Path, JsonConvert.SerializeObject(prefs));
+
         public static string GetString(string key) => Read().TryGetValue(key, out var value) ? value : "";
 
         public static void SetString(string key, string value)
         {
             var prefs = Read();
             prefs[key] = value;
-            File.WriteAllText(Path, JsonConvert.SerializeObject(prefs));
+            Write(prefs);
         }
 
         public static void DeleteKey(string key)
         {
             var prefs = Read();
             prefs.Remove(key);
-            File.WriteAllText(Path, JsonConvert.SerializeObject(prefs));
+            Write(prefs);
         }
     }
 

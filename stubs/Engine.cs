@@ -51,7 +51,8 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             active = value;
-            Engine.WakeAll();
+            if (value)
+                Engine.WakeAll();
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
