@@ -240,6 +240,7 @@ public class AppController : ScriptableObject
     {
         FirebaseAnalytics.LogEvent("IntestitialClosed");
         // Dropping the closed ad lets the next LoadInterstitial request a fresh one.
+        interstitial.Destroy();
         interstitial = null;
     }
 
@@ -276,6 +277,7 @@ public class AppController : ScriptableObject
     void AdFailed(object sender, EventArgs args)
     {
         FirebaseAnalytics.LogEvent("IntestitialFailed");
+        interstitial.Destroy();
         interstitial = null;
         // The failed interstitial is dropped and a video is shown instead. isLoadingAd then blocks
         // new interstitial requests until HandleShowResult clears it.

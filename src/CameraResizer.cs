@@ -12,6 +12,7 @@ public class CameraResizer : CustomAction {
     void Update()
     {
         var cam = Camera.main;
+        if (cam == null) return;
         float screenRatio = (float)Screen.width / (float)Screen.height;
         // For example, 1024 / 200 / (16/9) gives about 2.88.
         cam.orthographicSize = resolution / 200f/ screenRatio;

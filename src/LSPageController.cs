@@ -12,9 +12,10 @@ public class LSPageController : UIController
 
     protected override void ExecuteItem()
     {
-        // If the level at index lsItemsPerPage is locked, the base hook is skipped and the page
-        // stays unchanged.
-        AppController.Level m = AppController.Instance.GetLevel(AppController.Instance.lsItemsPerPage);
+        // If the last level before the page that sign moves to is locked (kept between the first
+        // page's last level and the last level), the base hook is skipped and the page stays
+        // unchanged.
+        AppController.Level m = AppController.Instance.GetLevel(Mathf.Clamp((AppController.Instance.currentLSPage + sign) * AppController.Instance.lsItemsPerPage, AppController.Instance.lsItemsPerPage, AppController.Instance.levels.Length));
         if (m.locked)
         {
             return;

@@ -17,9 +17,9 @@ public class LevelCompleteController : Controller
 	}
 
 	/// <summary>
-	/// Named Destroy rather than OnDestroy, so Unity does not call it on teardown.
+	/// Unity calls this on teardown, so AppController keeps no destroyed controller.
 	/// </summary>
-	private void Destroy()
+	private void OnDestroy()
 	{
 		AppController.Instance.RemoveController(this);
 	}

@@ -31,7 +31,7 @@ public class LockUnlock : CustomAction
         {
             lc.SetActive(true);
             bgLock.SetActive(true);
-            if (!lv.locked)
+            if (lv != null && !lv.locked)
             {
                 lc.SetActive(false);
                 bgLock.SetActive(false);

@@ -11,9 +11,9 @@ public class Show : CustomAction
 	public override void Init()
 	{
 		base.Init();
-		// Only when the target starts hidden does this run; executeOnInit queues the delayed show,
-		// then the target is hidden until it fires.
-		if (!gm.activeSelf)
+		// Only when there is no target or it starts hidden does this run; executeOnInit queues the
+		// delayed show, then the target is hidden until it fires.
+		if (gm == null || !gm.activeSelf)
 		{
 			if (executeOnInit)
 			{

@@ -18,8 +18,8 @@ public class ShowTimes : CustomAction
 		// Sibling order sets which level this slot shows, as in ShowLevel.
 		int levelNumber = currentLSPage * lsItemsPerPage + transform.GetSiblingIndex() + 1;
 		AppController.Level level = AppController.Instance.GetLevel(levelNumber);
-		// GetLevel must not return null here, unlike in ShowStars.
-		int time = level.time;
+		// GetLevel gives null past the last level, which then shows no time.
+		int time = level == null ? 0 : level.time;
 		tx.text = AppController.Instance.GetTime(time);
 		// A time of zero means no recorded best, so the label stays empty.
 		if (time == 0)

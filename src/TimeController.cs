@@ -67,9 +67,12 @@ public class TimeController : Controller
     {
         base.Init();
 
-        // If not paused, OnTime fires twice during Init: once inside _Time and once here.
+        // If not paused, OnTime fires inside _Time; if paused, only here.
         _Time();
-        OnTime();
+        if (AppController.Instance.paused)
+        {
+            OnTime();
+        }
     }
 
     void _Time()

@@ -19,7 +19,7 @@ public class Transporter : CustomAction
 		cPos = base.transform.position;
 		iPos = base.transform.position;
 		// Initial direction follows the sign of the x scale, so a mirrored object moves left.
-		sign = base.gameObject.transform.localScale.x;
+		sign = Mathf.Sign(base.gameObject.transform.localScale.x);
 	}
 
 	private void Update()

@@ -38,9 +38,10 @@ public class UpdateArrow : CustomAction
 			img.color = AppController.Instance.arrowDisable;
 			return;
 		}
-		// Dim by default; brighten only when the probed level is unlocked.
+		// Dim by default; brighten only when the last level of this page, which opens the next page,
+		// is unlocked.
 		img.color = AppController.Instance.arrowDisable;
-		AppController.Level level = AppController.Instance.GetLevel(AppController.Instance.lsItemsPerPage);
+		AppController.Level level = AppController.Instance.GetLevel((AppController.Instance.currentLSPage + 1) * AppController.Instance.lsItemsPerPage);
 		if (!level.locked)
 		{
 			img.color = iCol;

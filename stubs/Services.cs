@@ -38,6 +38,13 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() => loaded;
 
+        /// <summary>Releases the ad: no longer loaded, it raises no more events.</summary>
+        public void Destroy()
+        {
+            loaded = false;
+            OnAdLoaded = OnAdFailedToLoad = OnAdClosed = null;
+        }
+
         public void Show()
         {
             Debug.Log("interstitial " + adUnitId + " shown");

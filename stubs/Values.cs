@@ -87,5 +87,6 @@ namespace UnityEngine
         public static float Floor(float f) => (float)Math.Floor(f);
         public static float Round(float f) => (float)Math.Round(f);
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
+        public static int Clamp(int value, int min, int max) => Math.Clamp(value, min, max);
     }
 }

@@ -77,6 +77,19 @@ public class JobTests
         Play.Run("tap Slot1");
         Assert.Equal("Level7", Play.Scene);
         Assert.Equal(1, Host.Boot().currentLSPage);
+
+        // Three pages, the last one short: an arrow probes the last level before the page it opens.
+        app = Play.Fresh(a => a.levels = Enumerable.Range(0, 15).Select(i => new AppController.Level()).ToArray());
+        foreach (var level in app.levels.Take(6))
+            level.locked = false;
+        Play.Run("tap Play", "tap Next", "tap Next");
+        Assert.Equal(1, app.currentLSPage);
+        Assert.Equal(app.arrowDisable, Play.Find("Next").GetComponent<Image>().color);
+        foreach (var level in app.levels.Take(12))
+            level.locked = false;
+        Play.Run("tap Next");
+        Assert.Equal(2, app.currentLSPage);
+        Assert.Equal((false, true, true, ""), (Play.Find("Slot1/Lock").activeSelf, Play.Find("Slot4/Lock").activeSelf, Play.Find("Slot6/Lock").activeSelf, Play.Text("Slot6/Time")));
     }
 
     [Fact]
