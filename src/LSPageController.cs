@@ -15,8 +15,8 @@ public class LSPageController : UIController
         // If the last level before the page that sign moves to is locked (kept between the first
         // page's last level and the last level), the base hook is skipped and the page stays
         // unchanged.
-        AppController.Level m = AppController.Instance.GetLevel(Mathf.Clamp((AppController.Instance.currentLSPage + sign) * AppController.Instance.lsItemsPerPage, AppController.Instance.lsItemsPerPage, AppController.Instance.levels.Length));
-        if (m.locked)
+        AppController.Level level = AppController.Instance.GetLevel(Mathf.Clamp((AppController.Instance.currentLSPage + sign) * AppController.Instance.lsItemsPerPage, AppController.Instance.lsItemsPerPage, AppController.Instance.levels.Length));
+        if (level.locked)
         {
             return;
         }

@@ -17,7 +17,7 @@ public class ShowLevel : CustomAction
 		int currentLSPage = AppController.Instance.currentLSPage;
 		// Level number from page and slot position, 1-based: page 2 with 8 per page, sibling 3
 		// gives 2*8+3+1 = 20.
-		int num = currentLSPage * lsItemsPerPage + transform.GetSiblingIndex() + 1;
-		tx.text = num.ToString();
+		int levelNumber = currentLSPage * lsItemsPerPage + transform.GetSiblingIndex() + 1;
+		tx.text = levelNumber.ToString();
 	}
 }

@@ -14,12 +14,12 @@ public class ShowStars : CustomAction
 	public override void Execute<T>(Controller sender, T data)
 	{
 		base.Execute(sender, data);
-		int num = AppController.Instance.lsItemsPerPage;
-		int num2 = AppController.Instance.currentLSPage;
+		int lsItemsPerPage = AppController.Instance.lsItemsPerPage;
+		int currentLSPage = AppController.Instance.currentLSPage;
 		// Same page-and-slot level number as ShowLevel; sibling order must match level order.
-		int num3 = num2 * num + transform.GetSiblingIndex() + 1;
+		int levelNumber = currentLSPage * lsItemsPerPage + transform.GetSiblingIndex() + 1;
 		int childCount = stars.transform.childCount;
-		AppController.Level level = AppController.Instance.GetLevel(num3);
+		AppController.Level level = AppController.Instance.GetLevel(levelNumber);
 		// Unknown level leaves the stars as they were.
 		if (level == null)
 		{
@@ -28,8 +28,8 @@ public class ShowStars : CustomAction
 		// Every star is dimmed first so earned ones are the only bright ones.
 		for (int i = 0; i < childCount; i++)
 		{
-			Image component = stars.transform.GetChild(i).GetComponent<Image>();
-			component.color = AppController.Instance.starDisable;
+			Image star = stars.transform.GetChild(i).GetComponent<Image>();
+			star.color = AppController.Instance.starDisable;
 		}
 		if (level.stars > 0)
 		{
@@ -37,9 +37,9 @@ public class ShowStars : CustomAction
 		}
 		for (int j = 0; j < level.stars; j++)
 		{
-			Image component2 = stars.transform.GetChild(j).GetComponent<Image>();
+			Image star = stars.transform.GetChild(j).GetComponent<Image>();
 			// Color components above 1 are clamped, so this acts as white.
-			component2.color = new Color(255f, 255f, 255f);
+			star.color = new Color(255f, 255f, 255f);
 		}
 	}
 }

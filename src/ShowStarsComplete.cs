@@ -17,8 +17,8 @@ public class ShowStarsComplete : CustomAction
 		// Hides the first currentStars children; stars must be at least currentStars in count.
 		for (int i = 0; i < currentStars; i++)
 		{
-			GameObject gameObject = stars.transform.GetChild(i).gameObject;
-			gameObject.gameObject.SetActive(false);
+			GameObject star = stars.transform.GetChild(i).gameObject;
+			star.SetActive(false);
 		}
 	}
 }

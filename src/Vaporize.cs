@@ -20,10 +20,10 @@ public class Vaporize : CustomAction
 		if (level != null)
 		{
 			currentVaporize--;
-			// Each hit lowers the counter; after k of vaporizeHit hits, num = k/vaporizeHit and
+			// Each hit lowers the counter; after k of vaporizeHit hits, fraction = k/vaporizeHit and
 			// alpha drops by that fraction.
-			float num = 1f * (float)currentVaporize / (0f - (float)level.vaporizeHit);
-			iCol.a = (byte)(255f - 255f * num);
+			float fraction = 1f * (float)currentVaporize / (0f - (float)level.vaporizeHit);
+			iCol.a = (byte)(255f - 255f * fraction);
 			GetComponent<SpriteRenderer>().color = iCol;
 			// Once hits reach vaporizeHit the object is removed; vaporizeHit must be non-zero.
 			if (currentVaporize <= -level.vaporizeHit)
