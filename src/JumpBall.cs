@@ -47,7 +47,7 @@ public class JumpBall : CustomAction
             float x = level.jumpX * -sign + (rb.velocity.x * level.jumpXAmp);
             // Velocity x times its own sign is its absolute value, so y gains regardless of
             // direction.
-            float y = level.jumpY + (rb.velocity.x * level.jumpYAmp * xSignJump); ;
+            float y = level.jumpY + (rb.velocity.x * level.jumpYAmp * xSignJump);
             Vector2 force = new Vector2(x, y);
             // Each jump shrinks the force, e.g. reducer 0.2 and numJumps 2 leaves 60%.
             force -= (force * numJumps) * level.nextJumpReducer;

@@ -11,7 +11,6 @@ public class Magnetize : CustomAction
     {
         base.Execute(sender, data);
 
-        GameObject go = gameObject;
         Vector3 pos = transform.position;
         // Needs a sender. Only x moves, e.g. sender x 2 with scale 3 gives 3.5.
         pos.x = sender.transform.position.x + (0.5f * sender.transform.localScale.x);

@@ -15,7 +15,6 @@ public class PickupStar : CustomAction
     {
         base.Execute(sender, data);
 
-        GameObject go = gameObject;
         // Captured before the increment, so AnimateStar gets the earlier count, e.g. 0 for the
         // first star.
         currentStar = AppController.Instance.currentStars;

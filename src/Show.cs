@@ -37,7 +37,7 @@ public class Show : CustomAction
 	{
 		if (gm == null)
 		{
-			base.gameObject.SetActive(true);
+			gameObject.SetActive(true);
 		}
 		else
 		{

@@ -13,6 +13,6 @@ public class ShowSettings : CustomAction
 		// canvas on each call.
 		AppController.Instance.paused = true;
 		Time.timeScale = 0f;
-		Object.Instantiate(settingsMenu, canvas.transform);
+		Instantiate(settingsMenu, canvas.transform);
 	}
 }

@@ -7,7 +7,7 @@ public class StarInit : CustomAction
 		{
 			// On a saved-point restart, stars already taken stay hidden; sibling index indexes
 			// takenStars.
-			base.gameObject.SetActive(!AppController.Instance.takenStars[base.transform.GetSiblingIndex()]);
+			gameObject.SetActive(!AppController.Instance.takenStars[transform.GetSiblingIndex()]);
 		}
 	}
 }

@@ -10,20 +10,20 @@ public class StarTaken : CustomAction
 		if (AppController.Instance.returnFromSavedPoint)
 		{
 			// Sibling index must stay within takenStars.
-			int siblingIndex = base.transform.GetSiblingIndex();
-			base.gameObject.SetActive(!AppController.Instance.takenStars[siblingIndex]);
+			int siblingIndex = transform.GetSiblingIndex();
+			gameObject.SetActive(!AppController.Instance.takenStars[siblingIndex]);
 		}
 	}
 
 	public override void Execute<T>(Controller sender, T data)
 	{
 		base.Execute(sender, data);
-		int siblingIndex = base.transform.GetSiblingIndex();
+		int siblingIndex = transform.GetSiblingIndex();
 		// data must format as an integer star index, or Convert throws.
 		currentStar = Convert.ToInt32(data.ToString());
 		if (currentStar == siblingIndex)
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 }

@@ -16,15 +16,15 @@ public class Transporter : CustomAction
 
 	private void Awake()
 	{
-		cPos = base.transform.position;
-		iPos = base.transform.position;
+		cPos = transform.position;
+		iPos = transform.position;
 		// Initial direction follows the sign of the x scale, so a mirrored object moves left.
-		sign = Mathf.Sign(base.gameObject.transform.localScale.x);
+		sign = Mathf.Sign(gameObject.transform.localScale.x);
 	}
 
 	private void Update()
 	{
-		if (!(AppController.Instance != null))
+		if (AppController.Instance == null)
 		{
 			return;
 		}
@@ -36,7 +36,7 @@ public class Transporter : CustomAction
 		{
 			// Speed is the level's base speed plus this object's extra.
 			cPos.x += Time.deltaTime * (level.transporterSpeed + speed) * sign;
-			if (base.gameObject.transform.localScale.x >= 0f)
+			if (gameObject.transform.localScale.x >= 0f)
 			{
 				// Right-facing: bounce between the start x and the level distance plus the local
 				// offset.
@@ -53,7 +53,7 @@ public class Transporter : CustomAction
 			{
 				// Left-facing: bounce between the negated level distance plus offset and the start
 				// x.
-				if (cPos.x <= (0f - level.transporterMaxDistance) + maxDistance)
+				if (cPos.x <= -level.transporterMaxDistance + maxDistance)
 				{
 					sign = 1f;
 				}
@@ -62,7 +62,7 @@ public class Transporter : CustomAction
 					sign = -1f;
 				}
 			}
-			base.transform.position = cPos;
+			transform.position = cPos;
 		}
 	}
 }

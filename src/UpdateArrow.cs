@@ -27,7 +27,7 @@ public class UpdateArrow : CustomAction
 			img.color = AppController.Instance.arrowDisable;
 		}
 		// Index of the last page: 20 levels at 8 per page gives ceil(2.5)-1 = 2.
-		int lastPage = (int)Mathf.Ceil(1f * (float)AppController.Instance.levels.Length / (float)AppController.Instance.lsItemsPerPage) - 1;
+		int lastPage = (int)Mathf.Ceil(1f * AppController.Instance.levels.Length / AppController.Instance.lsItemsPerPage) - 1;
 		// Only the forward arrow checks further pages and locks.
 		if (cnt.sign != 1)
 		{

@@ -22,13 +22,13 @@ public class Vaporize : CustomAction
 			currentVaporize--;
 			// Each hit lowers the counter; after k of vaporizeHit hits, fraction = k/vaporizeHit and
 			// alpha drops by that fraction.
-			float fraction = 1f * (float)currentVaporize / (0f - (float)level.vaporizeHit);
+			float fraction = 1f * currentVaporize / -level.vaporizeHit;
 			iCol.a = (byte)(255f - 255f * fraction);
 			GetComponent<SpriteRenderer>().color = iCol;
 			// Once hits reach vaporizeHit the object is removed; vaporizeHit must be non-zero.
 			if (currentVaporize <= -level.vaporizeHit)
 			{
-				base.gameObject.SetActive(false);
+				gameObject.SetActive(false);
 			}
 		}
 	}

@@ -58,7 +58,7 @@ public class WatchVideo : CustomAction
 		if (result == ShowResult.Finished)
 		{
 			// Finished ad: clear stars and timer, then reload the current level scene.
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 			AppController.Instance.currentStars = 0;
 			AppController.Instance.lastLevelTimeStarted = 0f;
 			// Restarts from the saved point only if at least one star was taken.
