@@ -9,10 +9,7 @@ public class JumpBall : CustomAction
     private int numJumps = -1;
     private int maxJumps = 0;
     private float lastXSign = 0;
-    /// <summary>
-    /// First Time
-    /// </summary>
-    private bool ft = true;
+    private bool firstJump = true;
     private AppController.Level level;
 
     public void Reset()
@@ -52,7 +49,7 @@ public class JumpBall : CustomAction
             // Each jump shrinks the force, e.g. reducer 0.2 and numJumps 2 leaves 60%.
             force -= (force * numJumps) * level.nextJumpReducer;
             // The very first jump uses the fixed initial force. Reset does not bring this back.
-            if (ft)
+            if (firstJump)
             {
                 force = new Vector2(level.initialXJump, level.initialYJump);
             }
@@ -62,7 +59,7 @@ public class JumpBall : CustomAction
                 snd.Play();
             }
 
-            ft = false;
+            firstJump = false;
             rb.AddForce(force);
             numJumps++;
         }

@@ -26,7 +26,7 @@ public class LevelComplete : CustomAction
         if (AppController.Instance.currentStars >= 3)
         {
             AppController.Instance.returnFromSavedPoint = false;
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < AppController.Instance.takenStars.Length; i++)
             {
                 AppController.Instance.takenStars[i] = false;
             }

@@ -9,7 +9,7 @@ public class LevelSelect : CustomAction
 
         // Clearing checkpoint state means the next level start carries over no stars.
         AppController.Instance.returnFromSavedPoint = false;
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < AppController.Instance.takenStars.Length; i++)
         {
             AppController.Instance.takenStars[i] = false;
         }

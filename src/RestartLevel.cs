@@ -9,7 +9,7 @@ public class RestartLevel : CustomAction
 
         // Clearing checkpoint state restarts the level from its beginning with no carried stars.
         AppController.Instance.returnFromSavedPoint = false;
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < AppController.Instance.takenStars.Length; i++)
         {
             AppController.Instance.takenStars[i] = false;
         }

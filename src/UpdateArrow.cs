@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class UpdateArrow : CustomAction
 {
-	private LSPageController cnt;
+	private LSPageController pageController;
 
 	private Image img;
 
@@ -12,7 +12,7 @@ public class UpdateArrow : CustomAction
 	public override void Init()
 	{
 		base.Init();
-		cnt = GetComponent<LSPageController>();
+		pageController = GetComponent<LSPageController>();
 		img = GetComponent<Image>();
 		iCol = img.color;
 		Execute(null, string.Empty);
@@ -22,14 +22,14 @@ public class UpdateArrow : CustomAction
 	{
 		base.Execute(sender, data);
 		img.color = iCol;
-		if (cnt.sign == -1 && AppController.Instance.currentLSPage == 0)
+		if (pageController.sign == -1 && AppController.Instance.currentLSPage == 0)
 		{
 			img.color = AppController.Instance.arrowDisable;
 		}
 		// Index of the last page: 20 levels at 8 per page gives ceil(2.5)-1 = 2.
 		int lastPage = (int)Mathf.Ceil(1f * AppController.Instance.levels.Length / AppController.Instance.lsItemsPerPage) - 1;
 		// Only the forward arrow checks further pages and locks.
-		if (cnt.sign != 1)
+		if (pageController.sign != 1)
 		{
 			return;
 		}
